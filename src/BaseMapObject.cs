@@ -74,7 +74,7 @@ namespace TimeManagerEngine
             // если зданий нет - просто не выводить окно
             if (ObjectType == ObjectType.Obj_Hall && isInfoShowed == false)
             {
-                currShowInfoDelay = showInfoDelay;
+                currShowInfoDelay = 0f;
                 isNeedShowInfo = true;
             }
             else

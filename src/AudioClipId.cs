@@ -1,0 +1,7 @@
+namespace TimeManagerEngine
+{
+    public enum AudioClipId
+    {
+        sound_portal
+    }
+}

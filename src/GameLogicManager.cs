@@ -1,0 +1,12 @@
+namespace TimeManagerEngine
+{
+    public class GameLogicManager : wqLocalSingletonBehaviour<GameLogicManager>
+    {
+        public BaseMapObject selectedObject;
+
+        public void SelectObject(BaseMapObject obj)
+        {
+            selectedObject = obj;
+        }
+    }
+}

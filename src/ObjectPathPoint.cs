@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public static class ObjectPathPoint
+    {
+        public static Vector3 PointPosition;
+    }
+}

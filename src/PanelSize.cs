@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public class PanelSize : MonoBehaviour
+    {
+        public Vector2 BaseSize;
+    }
+}

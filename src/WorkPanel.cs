@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    /// <summary>
+    /// Панель таймера работы
+    /// </summary>
+    public class WorkPanel : MonoBehaviour
+    {
+    }
+}
