@@ -121,6 +121,25 @@ public class Level
         return unit;
     }
 
+    /// <summary>
+    /// Рабочий дошел до ближайшей свободной точки работы объекта
+    /// </summary>
+    public static void Arrive(BaseMapObject obj, Unit worker)
+    {
+        worker.workPoint = obj.GetClosestFreeWorkPoint(worker.transform.position);
+        worker.workPoint.CurrentWorker = worker;
+        obj.WorkerArrived(worker);
+    }
+
+    /// <summary>
+    /// Кадры по 0.02 с на seconds секунд
+    /// </summary>
+    public static void Run(float seconds)
+    {
+        for (float t = 0f; t < seconds - 0.001f; t += 0.02f)
+            EngineHost.Frame(0.02f);
+    }
+
     private Cableway Station(string name, int destroyed, float x)
     {
         Cableway station = Add<Cableway>(name, ObjectType.Obj_Cableway, 2, destroyed, x, 100f);

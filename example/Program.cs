@@ -29,9 +29,7 @@ public static class Program
         foreach (Unit worker in new Unit[] { first, second })
         {
             worker.currentAction = ActionType.Act_Obj_Work;
-            worker.workPoint = house.GetClosestFreeWorkPoint(worker.transform.position);
-            worker.workPoint.CurrentWorker = worker;
-            house.WorkerArrived(worker);
+            Level.Arrive(house, worker);
             Print("{0} arrived at {1}: {2}", worker.gameObject.name, worker.workPoint.visualPoint.gameObject.name, WorkState());
         }
         float seconds = RunUntil(() => first.needToStopWork);
@@ -46,24 +44,24 @@ public static class Program
         EngineHost.Click(house.gameObject);
         Print("House clicked: selected {0}", wqLocalSingletonBehaviour<GameLogicManager>.I.selectedObject.gameObject.name);
         EngineHost.Click(level.hall.gameObject);
-        Run(0.3f);
+        Level.Run(0.3f);
         Print("Hall clicked: tower after 0.3 s {0}", level.hall.replaceTower.activeSelf);
-        Run(0.3f);
+        Level.Run(0.3f);
         Print("tower after 0.6 s {0}", level.hall.replaceTower.activeSelf);
         EngineHost.Click(level.hall.gameObject);
-        Run(0.02f);
+        Level.Run(0.02f);
         Print("Hall clicked again: tower {0}", level.hall.replaceTower.activeSelf);
 
         Console.WriteLine("4. SmoothHighlight");
         house.SmoothHighlight();
-        Run(0.2f);
+        Level.Run(0.2f);
         Print("House scale after 0.2 s {0}", house.transform.localScale);
-        Run(0.8f);
+        Level.Run(0.8f);
         Print("House scale after 1 s {0}", house.transform.localScale);
 
         Farm farm = level.farm;
         Console.WriteLine("5. Farm production");
-        Run(1f);
+        Level.Run(1f);
         Print("destroyed farm after 1 s: grown {0:F1} s, sprite {1}", farm.timeSinceLastProduct, farm.spriteObject.SpriteName);
         farm.Restore();
         seconds = RunUntil(() => Effects().Contains("FarmGrow"));
@@ -79,7 +77,7 @@ public static class Program
         Print("Beehives {0}; FishNet {1}; Castle sprite shown {2}, tower shown {3}", level.beehives.spriteObject.SpriteName, level.fishNet.spriteObject.SpriteName,
             level.castle.spriteObject.GetComponent<Renderer>().enabled, level.castle.RestoreTower.GetComponent<Renderer>().enabled);
         Print("DeadTree at once: leaves {0}, sprite {1}", level.deadTree.leafParticles.isPlaying, level.deadTree.spriteObject.SpriteName);
-        Run(0.6f);
+        Level.Run(0.6f);
         Print("DeadTree after 0.6 s: sprite {0}, flowers shown {1}", level.deadTree.spriteObject.SpriteName, level.deadTree.sprite_flowers.GetComponent<Renderer>().enabled);
 
         Cableway left = level.leftStation, right = level.rightStation;
@@ -91,7 +89,7 @@ public static class Program
             left.Rope.enabled, left.Rope.GetPosition(0), left.Rope.GetPosition(1), left.Cabin.transform.position);
         left.HandleMoveableObjectEnteredOtherPortal(rider);
         Print("Rider enters the right station: model shown {0}", rider.characterModel.activeSelf);
-        Run(0.4f);
+        Level.Run(0.4f);
         Print("after 0.4 s: cabin {0}", left.Cabin.transform.position);
         seconds = RunUntil(() => rider.characterModel.activeSelf);
         Print("after {0:F1} s more: Rider at {1}, clip {2}, cabin {3}", seconds, rider.transform.position,
@@ -126,12 +124,6 @@ public static class Program
     private static string Effects()
     {
         return string.Join(", ", UnityEngine.Object.FindObjectsOfType<EffectBase>().Select(a => a.gameObject.name));
-    }
-
-    private static void Run(float seconds)
-    {
-        for (float t = 0f; t < seconds - 0.001f; t += 0.02f)
-            EngineHost.Frame(0.02f);
     }
 
     private static float RunUntil(Func<bool> done)

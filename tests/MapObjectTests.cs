@@ -61,16 +61,16 @@ public class MapObjectTests
         house.neededWorkers = 2;
         int finished = 0;
         house.workFinished_event += () => finished++;
-        Arrive(house, first);
+        Level.Arrive(house, first);
         Assert.Equal("", Effects());
-        Arrive(house, second);
+        Level.Arrive(house, second);
         Assert.Equal("work_point_1", second.workPoint.visualPoint.gameObject.name);
         Assert.Equal("kEffect_BuildingLoop", Effects());
         Assert.True(house.workAnim.isPlaying && first.currWorkPanel == null && second.currWorkPanel != null);
         Assert.False(house.uiItem.enabled);
-        Run(1.9f);
+        Level.Run(1.9f);
         Assert.False(first.needToStopWork);
-        Run(0.2f);
+        Level.Run(0.2f);
         Assert.True(first.needToStopWork && second.needToStopWork);
         house.WorkFinished(first, first.currentAction);
         Assert.False(house.uiItem.enabled);
@@ -92,9 +92,9 @@ public class MapObjectTests
         level.Load();
         foreach (BaseMapObject obj in new BaseMapObject[] { level.house, shed, troll })
             obj.neededWorkers = 1;
-        Arrive(level.house, first);
-        Arrive(shed, second);
-        Arrive(troll, third);
+        Level.Arrive(level.house, first);
+        Level.Arrive(shed, second);
+        Level.Arrive(troll, third);
         Assert.Equal(40f, first.currWorkPanel.transform.position.y);
         Assert.Equal(90f, second.currWorkPanel.transform.position.y);
         Assert.Null(third.currWorkPanel);
@@ -113,7 +113,7 @@ public class MapObjectTests
         level.house.Init(type);
         level.house.currentAction_passive = action;
         level.house.neededWorkers = 1;
-        Arrive(level.house, first);
+        Level.Arrive(level.house, first);
         Assert.Equal(start, Effects());
         level.house.WorkFinished(first, first.currentAction);
         Assert.Equal(end, Effects());
@@ -125,8 +125,8 @@ public class MapObjectTests
         level.house.workAnim.repeatCount = -1;
         level.Load();
         level.house.neededWorkers = 1;
-        Arrive(level.house, first);
-        Run(5f);
+        Level.Arrive(level.house, first);
+        Level.Run(5f);
         Assert.False(first.objectToWorkHaveAnimation || first.needToStopWork);
     }
 
@@ -136,15 +136,15 @@ public class MapObjectTests
         level.Load();
         GameObject tower = level.hall.replaceTower;
         EngineHost.Click(level.hall.gameObject);
-        Run(0.3f);
+        Level.Run(0.3f);
         Assert.False(tower.activeSelf);
-        Run(0.3f);
+        Level.Run(0.3f);
         Assert.True(tower.activeSelf);
         EngineHost.Click(level.hall.gameObject);
-        Run(0.02f);
+        Level.Run(0.02f);
         Assert.False(tower.activeSelf);
         EngineHost.Click(level.hall.gameObject);
-        Run(0.6f);
+        Level.Run(0.6f);
         EngineHost.Click(level.house.gameObject);
         Assert.False(tower.activeSelf);
         Assert.Same(level.house, wqLocalSingletonBehaviour<GameLogicManager>.I.selectedObject);
@@ -157,11 +157,11 @@ public class MapObjectTests
         ActionsQueueManager queue = wqLocalSingletonBehaviour<ActionsQueueManager>.I;
         queue.actionsQueue.Add(new ActionsQueueManager.QueuedAction { target = level.hall });
         EngineHost.Click(level.hall.gameObject);
-        Run(1f);
+        Level.Run(1f);
         Assert.False(level.hall.replaceTower.activeSelf);
         queue.actionsQueue.Clear();
         level.hall.buildingsToReplace.Clear();
-        Run(1f);
+        Level.Run(1f);
         Assert.False(level.hall.replaceTower.activeSelf);
     }
 
@@ -170,9 +170,9 @@ public class MapObjectTests
     {
         level.Load();
         level.house.SmoothHighlight();
-        Run(0.2f);
+        Level.Run(0.2f);
         Assert.True(level.house.transform.localScale.x > 1.1f);
-        Run(1f);
+        Level.Run(1f);
         Assert.Equal(1f, level.house.transform.localScale.x);
     }
 
@@ -180,15 +180,15 @@ public class MapObjectTests
     public void FarmGrowsOnlyOnceRestored()
     {
         level.Load();
-        Run(1f);
+        Level.Run(1f);
         Assert.Equal(0f, level.farm.timeSinceLastProduct);
         level.farm.Restore();
         Assert.Equal("farm_norn", level.farm.spriteObject.SpriteName);
-        Run(9.4f);
+        Level.Run(9.4f);
         Assert.Equal("", Effects());
-        Run(0.2f);
+        Level.Run(0.2f);
         Assert.Equal("kEffect_FarmGrow", Effects());
-        Run(0.5f);
+        Level.Run(0.5f);
         Assert.Equal("farm_corn", level.farm.spriteObject.SpriteName);
     }
 
@@ -198,9 +198,9 @@ public class MapObjectTests
         level.Load();
         level.farm.Restore();
         wqLocalSingletonBehaviour<BoostsManager>.I.WorkSpeedCoeff = 2f;
-        Run(4.9f);
+        Level.Run(4.9f);
         Assert.False(level.farm.productionCompleted);
-        Run(0.2f);
+        Level.Run(0.2f);
         Assert.True(level.farm.productionCompleted);
     }
 
@@ -217,7 +217,7 @@ public class MapObjectTests
         Assert.False(level.castle.spriteObject.GetComponent<Renderer>().enabled);
         Assert.True(level.castle.RestoreTower.GetComponent<Renderer>().enabled);
         Assert.True(level.deadTree.leafParticles.isPlaying && !level.deadTree.isRestored);
-        Run(0.6f);
+        Level.Run(0.6f);
         Assert.Equal("garden_tress_3", level.deadTree.spriteObject.SpriteName);
         Assert.True(level.deadTree.sprite_flowers.GetComponent<Renderer>().enabled);
     }
@@ -230,14 +230,14 @@ public class MapObjectTests
         level.leftStation.HandleMoveableObjectEnteredOtherPortal(rider);
         level.leftStation.Restore();
         Assert.Equal("station_2", level.rightStation.spriteObject.SpriteName);
-        Run(3f);
+        Level.Run(3f);
         Assert.True(rider.characterModel.activeSelf && rider.transform.position.x == 400f);
         level.leftStation.HandleMoveableObjectEnteredOtherPortal(rider);
         Assert.False(rider.characterModel.activeSelf);
-        Run(3f);
+        Level.Run(3f);
         Assert.True(rider.characterModel.activeSelf && rider.transform.position.x == 100f);
         level.rightStation.HandleMoveableObjectEnteredOtherPortal(rider);
-        Run(3f);
+        Level.Run(3f);
         Assert.Equal(400f, rider.transform.position.x);
     }
 
@@ -260,21 +260,8 @@ public class MapObjectTests
         Assert.Equal("kEffect_CommonMagic", Effects());
     }
 
-    private void Arrive(BaseMapObject obj, Unit worker)
-    {
-        worker.workPoint = obj.GetClosestFreeWorkPoint(worker.transform.position);
-        worker.workPoint.CurrentWorker = worker;
-        obj.WorkerArrived(worker);
-    }
-
     private static string Effects()
     {
         return string.Join(", ", Object.FindObjectsOfType<EffectBase>().Select(a => a.gameObject.name.Replace("(Clone)", "")));
-    }
-
-    private static void Run(float seconds)
-    {
-        for (float t = 0f; t < seconds - 0.001f; t += 0.02f)
-            EngineHost.Frame(0.02f);
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity player: runs frames (Update, then coroutines) and sends clicks as Unity's event system does. Not Unity's code.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,15 +54,13 @@ namespace UnityEngine
             }
         }
 
-        public static void Click(GameObject go) { Send<IPointerClickHandler>(go, a => a.OnPointerClick(new PointerEventData())); }
-
-        private static void Send<T>(GameObject go, Action<T> handle)
+        public static void Click(GameObject go)
         {
             if (!go.activeInHierarchy)
                 return;
             foreach (Behaviour b in go.components.OfType<Behaviour>().ToArray())
-                if (b.enabled && b is T)
-                    handle((T)(object)b);
+                if (b.enabled && b is IPointerClickHandler)
+                    (b as IPointerClickHandler).OnPointerClick(new PointerEventData());
         }
 
         /// <summary>
