@@ -239,6 +239,8 @@ public class MapObjectTests
         level.rightStation.HandleMoveableObjectEnteredOtherPortal(rider);
         Level.Run(3f);
         Assert.Equal(400f, rider.transform.position.x);
+        EngineHost.LoadScene();
+        wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_portal);
     }
 
     [Fact]

@@ -64,6 +64,16 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Смена сцены: уничтожает объекты, кроме отмеченных DontDestroyOnLoad
+        /// </summary>
+        public static void LoadScene()
+        {
+            foreach (GameObject go in GameObject.all.ToArray())
+                if (!go.kept)
+                    Object.Destroy(go);
+        }
+
+        /// <summary>
         /// Уничтожает все объекты сцены (для тестов)
         /// </summary>
         public static void Clear()

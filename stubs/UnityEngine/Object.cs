@@ -46,6 +46,8 @@ namespace UnityEngine
                 obj.DestroyNow();
         }
 
+        public static void DontDestroyOnLoad(Object target) { (target as GameObject).kept = true; }
+
         public static T[] FindObjectsOfType<T>() where T : Component
         {
             return GameObject.all.Where(a => a.activeInHierarchy).SelectMany(a => a.components.OfType<T>()).ToArray();
@@ -59,6 +61,7 @@ namespace UnityEngine
         internal static List<GameObject> all = new List<GameObject>();
         internal List<Component> components = new List<Component>();
         private bool active = true;
+        internal bool kept;
 
         public GameObject(string name)
         {
