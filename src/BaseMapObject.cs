@@ -134,7 +134,7 @@ namespace TimeManagerEngine
         {
             worker.workPoint.isWorkerArrived = true;
 
-            worker.objectToWorkHaveAnimation = worker.currentAction == ActionType.Act_Obj_Work && workAnim != null && !(workAnim.repeatCount == -1);
+            worker.objectToWorkHaveAnimation = worker.currentAction == ActionType.Act_Obj_Work && workAnim != null && workAnim.repeatCount != -1;
 
             if (workAnim != null && worker.currentAction == ActionType.Act_Obj_Work && IsAllWorkersArrived)
             {
@@ -296,7 +296,7 @@ namespace TimeManagerEngine
 
             if (currentAction_passive == ActionType.Act_Obj_Build ||
                 currentAction_passive == ActionType.Act_Obj_Upgrade ||
-                (currentAction_passive == ActionType.Act_Obst_Remove && (int)ObjectType >= 36 && (int)ObjectType <= 55)      // сколлы и ветки
+                (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obj_Rock01 && ObjectType <= ObjectType.Obj_Branch01)      // скалы и ветки
                 )
             {
                 effectPos = transform.position;
@@ -321,7 +321,7 @@ namespace TimeManagerEngine
             effectPos.z -= 40f;
 
             if (currentAction_passive == ActionType.Act_Obj_Build || 
-                (currentAction_passive == ActionType.Act_Obst_Remove && (int)ObjectType >= 36 && (int)ObjectType <= 55)      // сколлы и ветки
+                (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obj_Rock01 && ObjectType <= ObjectType.Obj_Branch01)      // скалы и ветки
                 
                 )
             {
