@@ -23,8 +23,7 @@ namespace TimeManagerEngine
 
         public override void Init(ObjectType objType)
         {
-            int ind = (int)objType - (int)ObjectType.Obj_Farm_Corn;
-            farmType = (FarmType)ind;
+            farmType = (FarmType)(objType - ObjectType.Obj_Farm_Corn);
             
             isDestroyed = additionalInfo_1 == 1;
             productionCompleted = false;
