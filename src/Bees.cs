@@ -17,9 +17,6 @@ namespace TimeManagerEngine
             base.Init(objType);
 
             spriteObject.SetSprite(objectsAtlas, "bees_" + additionalInfo_2.ToString());
-
-            Vector3 pos = TimeManagerEngine.ObjectPathPoint.PointPosition;
-            pos.z = 300f;
         }
                 
         #endregion
